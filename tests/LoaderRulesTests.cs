@@ -192,6 +192,25 @@ public class LoaderRulesTests : IDisposable
     }
 
     [Fact]
+    public void V2GameFoldersAreRoutedIntoTheProfile()
+    {
+        string config = Directory.CreateDirectory(Path.Combine(this.Dir, "config")).FullName;
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+        try
+        {
+            FjordProfile.Initialize(new[] { "--fjord-profile", "v2" }, this.Dir, null);
+            FjordProfileGamePaths.Apply();
+            Assert.Equal(Path.Combine(config, "StardewValley-v2", "default_options"), StardewValley.Options.GetFilePathForDefaultOptions());
+            Assert.Equal(Path.Combine(config, "StardewValley", "Saves"), StardewValley.Program.GetSavesFolder());
+            Assert.Throws<IOException>(() => StardewValley.Program.GetAppDataFolder("../StardewValley-v2x", false));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
+        }
+    }
+
+    [Fact]
     public void V2SoundsAreReadFromTheirArchive()
     {
         string mods = Path.Combine(this.Dir, "Mods-v2");

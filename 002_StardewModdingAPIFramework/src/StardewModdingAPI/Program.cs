@@ -10,7 +10,7 @@ namespace StardewModdingAPI
         ** Accessors
         *********/
         /// <summary>The <see cref="Stopwatch"/> timestamp when the program started.</summary>
-        internal static readonly long StartupTimestamp = Stopwatch.GetTimestamp();
+        internal static long StartupTimestamp { get; private set; }
 
 
         /*********
@@ -20,6 +20,7 @@ namespace StardewModdingAPI
         /// <param name="args">The command-line arguments.</param>
         public static int Main(string[] args)
         {
+            StartupTimestamp = Stopwatch.GetTimestamp();
             string gamePath = Path.TrimEndingDirectorySeparator(AppContext.BaseDirectory);
             try
             {
