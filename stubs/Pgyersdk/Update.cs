@@ -2,7 +2,7 @@
 // its Builder, AppBean). No server: the latest build is described by a local JSON file that the
 // PGYER_RELEASE_FILE environment variable names, e.g.
 // {"versionCode": "3", "versionName": "1.2", "releaseNote": "...", "downloadURL": "app-1.2.apk"},
-// where downloadURL is a local path, relative to the JSON file's folder.
+// where downloadURL is a local path, relative to the JSON file's folder. Downloads go to pgyersdk/ in the temp folder.
 using System.Runtime.CompilerServices;
 using System.Text.Json;
 using Android.Content.PM;
