@@ -17,9 +17,18 @@ namespace Tests;
 public class LoaderRulesTests : IDisposable
 {
     private readonly string Dir = Directory.CreateTempSubdirectory("loader").FullName;
+    private readonly string Config;
+
+    public LoaderRulesTests()
+    {
+        // The application data folder, where the profiles keep their data and saves.
+        this.Config = Directory.CreateDirectory(Path.Combine(this.Dir, "config")).FullName;
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", this.Config);
+    }
 
     public void Dispose()
     {
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
         ModFiles.Archives?.Dispose();
         ModFiles.Archives = null;
         FjordProfile.Initialize(Array.Empty<string>(), this.Dir, null);
@@ -194,20 +203,11 @@ public class LoaderRulesTests : IDisposable
     [Fact]
     public void V2GameFoldersAreRoutedIntoTheProfile()
     {
-        string config = Directory.CreateDirectory(Path.Combine(this.Dir, "config")).FullName;
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
-        try
-        {
-            FjordProfile.Initialize(new[] { "--fjord-profile", "v2" }, this.Dir, null);
-            FjordProfileGamePaths.Apply();
-            Assert.Equal(Path.Combine(config, "StardewValley-v2", "default_options"), StardewValley.Options.GetFilePathForDefaultOptions());
-            Assert.Equal(Path.Combine(config, "StardewValley", "Saves"), StardewValley.Program.GetSavesFolder());
-            Assert.Throws<IOException>(() => StardewValley.Program.GetAppDataFolder("../StardewValley-v2x", false));
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
-        }
+        FjordProfile.Initialize(new[] { "--fjord-profile", "v2" }, this.Dir, null);
+        FjordProfileGamePaths.Apply();
+        Assert.Equal(Path.Combine(this.Config, "StardewValley-v2", "default_options"), StardewValley.Options.GetFilePathForDefaultOptions());
+        Assert.Equal(Path.Combine(this.Config, "StardewValley", "Saves"), StardewValley.Program.GetSavesFolder());
+        Assert.Throws<IOException>(() => StardewValley.Program.GetAppDataFolder("../StardewValley-v2x", false));
     }
 
     [Fact]
