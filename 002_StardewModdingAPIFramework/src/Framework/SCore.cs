@@ -163,8 +163,9 @@ namespace StardewModdingAPI.Framework
                     return "its entry DLL has no Mod subclass.";
                 Mod mod = (Mod)Activator.CreateInstance(type)!;
                 mod.Entry();
-                this.Mods.Add(new ModLinked<Mod>(new ModMetadata(manifest), mod));
-                this.Monitor.Log($"Loaded {manifest.Name} {manifest.Version}.", LogLevel.Info);
+                ModMetadata metadata = new(manifest);
+                this.Mods.Add(new ModLinked<Mod>(metadata, mod));
+                this.Monitor.Log($"Loaded {metadata.DisplayName}.", LogLevel.Info);
                 return null;
             }
             catch (Exception ex)
