@@ -118,8 +118,6 @@ public class LoaderRunTests : IDisposable
         Assert.Contains("cannot contain extracted mod directories", run.Output);
 
         Directory.Delete(Path.Combine(this.Game, "Mods-v2", "Loose"));
-        LoaderRulesTests.Zip(Path.Combine(this.Game, "Mods-v2", "a.zip"), "A/manifest.json");
-        File.Delete(Path.Combine(this.Game, "Mods-v2", "a.zip"));
         using (ZipArchive zip = ZipFile.Open(Path.Combine(this.Game, "Mods-v2", "a.zip"), ZipArchiveMode.Create))
             zip.CreateEntry("A/manifest.json");
         run = this.Run(null, "", "--fjord-profile", "v2");
