@@ -71,9 +71,10 @@ namespace StardewModdingAPI.Framework
                 string modsPath = this.GetModsPath();
                 if (FjordProfile.IsV2)
                     ModFiles.Archives = new ArchiveFileSystem(modsPath);
-                FjordProfile.AssertModsInitialized(this.LoadMods(modsPath));
+                // The game's paths and audio are routed first, so the mods' entry methods see them.
                 FjordProfileGamePaths.Apply();
                 ArchiveAudio.Apply();
+                FjordProfile.AssertModsInitialized(this.LoadMods(modsPath));
             }
             catch (Exception ex)
             {
