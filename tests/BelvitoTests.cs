@@ -7,12 +7,11 @@ namespace Tests;
 public class BelvitoTests
 {
     [Fact]
-    public void DiaoyongReturnsEachTextAsDrawnWithoutTheLastTail()
+    public void DiaoyongReturnsTheTextAsDrawnCutToTheReplyRoom()
     {
-        // The reply buffer is reused: a shorter second text must come back alone.
-        var jk = new jiekou();
-        Assert.Equal("Hello, valley", jk.diaoyong("Hello, valley"));
-        Assert.Equal("Good night", jk.diaoyong("Good night"));
+        // The native side writes at most 131 characters and the ending NUL into its 132-character room.
+        string text = string.Concat(Enumerable.Repeat("Hello, valley. ", 14));
+        Assert.Equal(text[..131], new jiekou().diaoyong(text));
     }
 
     [Fact]

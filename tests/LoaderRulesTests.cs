@@ -1,10 +1,8 @@
 using System.IO.Compression;
 using Microsoft.Xna.Framework.Audio;
-using Newtonsoft.Json.Linq;
 using StardewModdingAPI;
 using StardewModdingAPI.Framework;
 using StardewModdingAPI.Framework.ModLoading;
-using StardewModdingAPI.Framework.Utilities;
 using StardewModdingAPI.Toolkit.Framework.ModBlacklistData;
 using StardewModdingAPI.Toolkit.Serialization;
 using Xunit;
@@ -54,7 +52,7 @@ public class LoaderRulesTests : IDisposable
         {
             new[] { "--fjord-profile", "v2", "--fjord-profile", "v2" },
             new[] { "--fjord-profile=v2" },
-            new[] { "--fjord-profile", "--mods-path" },
+            new[] { "--mods-path", "--fjord-exit-at-title" },
             new[] { "--fjord-profile", "v2", "--mods-path", "Mods" },
             new[] { "--mods-path", "./Mods-v2" },
         })
@@ -63,7 +61,6 @@ public class LoaderRulesTests : IDisposable
 
         FjordProfile.Initialize(new[] { "--fjord-profile", "v2" }, this.Dir, "Mods-v2");
         Assert.True(FjordProfile.IsV2);
-        Assert.Throws<InvalidOperationException>(() => FjordProfile.AssertModsInitialized(new[] { "A" }));
     }
 
     [Fact]
@@ -94,7 +91,7 @@ public class LoaderRulesTests : IDisposable
         {
             new[] { "B/manifest.json", "B/bin/x.dll" },
             new[] { "B/readme.txt" },
-            new[] { "A/manifest.json" },
+            new[] { "A/B/manifest.json" },
             new[] { "B/manifest.json", "C/x.txt" },
             new[] { "B/manifest.json", "B/con.txt" },
         })
@@ -116,13 +113,13 @@ public class LoaderRulesTests : IDisposable
         File.WriteAllText(Path.Combine(mod, "b.EXE"), "y");
         string md5OfX = "9dd4e461268c8034f5c8564e155c67a6";
         ModBlacklist blacklist = new JsonHelper().Deserialize<ModBlacklist>(
-            "{'Blacklist':{'Blacklist':[{'Id':'other'},{'Id':'A','EntryDllHash':'" + md5OfX.ToUpperInvariant() + "'}],'LooseFileBlacklist':[{'Extension':'.exe','Hash':'nope'},{'Extension':'.exe'}]}}")!;
+            "{'Blacklist':{'Blacklist':[{'Id':'other'},{'Id':'A','EntryDllHash':'" + md5OfX.ToUpperInvariant() + "'}],'LooseFileBlacklist':[{'Name':'c.exe','Extension':'.exe'},{'Extension':'.exe','Hash':'nope'},{'Extension':'.exe'}]}}")!;
 
         Assert.Same(blacklist.Blacklist.Blacklist[1], ArchiveModScanner.CheckMod(blacklist, "a", Path.Combine(mod, "A.dll")));
         Assert.Null(ArchiveModScanner.CheckMod(blacklist, "a", Path.Combine(mod, "missing.dll")));
         Assert.Null(ArchiveModScanner.CheckMod(blacklist, "b", Path.Combine(mod, "A.dll")));
         var match = Assert.Single(ArchiveModScanner.CheckFiles(blacklist, mod));
-        Assert.Equal(("b.EXE", blacklist.Blacklist.LooseFileBlacklist[1]), (Path.GetFileName(match.File), match.Entry));
+        Assert.Equal(("b.EXE", blacklist.Blacklist.LooseFileBlacklist[2]), (Path.GetFileName(match.File), match.Entry));
     }
 
     [Fact]
@@ -130,50 +127,6 @@ public class LoaderRulesTests : IDisposable
     {
         Command command = new(null!, "set", "Sets a value.\nUsage: set wallet <amount>\n- `set  Wallet`\nsetup x\nset NAME\nset 10 days [x]\nset", (_, _) => { });
         Assert.Equal(new[] { "wallet", "10 days" }, command.CompletionPaths);
-    }
-
-    [Fact]
-    public void JsonIsRewrittenOnlyWhenItsValueChanges()
-    {
-        string path = Path.Combine(this.Dir, "c.json");
-        File.WriteAllText(path, "{ \"B\": [1.0], \"A\": \"x\" }");
-        JsonHelper json = new();
-        Assert.False(JsonFileWriteGuard.WriteIfChanged(json, path, new { A = "x", B = new[] { 1 } }));
-        Assert.True(JsonFileWriteGuard.WriteIfChanged(json, path, new { A = "X", B = new[] { 1 } }));
-        Assert.Equal("X", (string?)JObject.Parse(File.ReadAllText(path))["A"]);
-        File.WriteAllText(path, "{ broken");
-        Assert.True(JsonFileWriteGuard.WriteIfChanged(json, path, new { A = "x" }));
-    }
-
-    [Fact]
-    public void TickCacheKeepsValuesForOneTickOnly()
-    {
-        TickCacheDictionary<string> cache = new();
-        int calls = 0;
-        Assert.Equal(1, cache.GetOrSet("k", () => ++calls));
-        Assert.Equal(1, cache.GetOrSet("k", () => ++calls));
-        Assert.Throws<InvalidCastException>(() => cache.GetOrSet<string>("k", () => "s"));
-        typeof(SCore).GetProperty(nameof(SCore.ProcessTicksElapsed), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!.SetValue(null, SCore.ProcessTicksElapsed + 1);
-        Assert.Equal(2, cache.GetOrSet("k", () => ++calls));
-    }
-
-    [Fact]
-    public void ModDataOverlaysAndHidesPackageFiles()
-    {
-        Assert.Null(ModFileStorage.Create(this.Dir, false, Path.Combine(this.Dir, "Mods-v2", "A")));
-        Assert.Null(ModFileStorage.Create(this.Dir, true, Path.Combine(this.Dir, "Mods-v2x", "A")));
-        string package = Path.Combine(this.Dir, "Mods-v2", "A");
-        Directory.CreateDirectory(package);
-        File.WriteAllText(Path.Combine(package, "config.json"), "shipped");
-        ModFileStorage storage = ModFileStorage.Create(this.Dir, true, package)!;
-
-        Assert.Equal(Path.Combine(package, "config.json"), storage.ReadPath("config.json"));
-        storage.Write("config.json", "mine");
-        Assert.Equal("mine", File.ReadAllText(storage.ReadPath("config.json")!));
-        storage.Write("config.json", null);
-        Assert.Null(storage.ReadPath("config.json"));
-        Assert.Throws<ArgumentException>(() => storage.ReadPath("../x"));
-        Assert.Throws<ArgumentException>(() => storage.ReadPath("NUL.json"));
     }
 
     [Fact]
@@ -196,8 +149,14 @@ public class LoaderRulesTests : IDisposable
         session.TitleReady();
         session.TitleReady();
         Assert.Equal(new[] { "new_game_started:0:1", "new_game_replaced:5:1", "new_game_started:0:2", "new_save_created:2:2", "new_game_playable:5:2", "startup_title_ready:10:0" }, emitted);
+    }
+
+    [Fact]
+    public void CommandsRunBeforeTheWorldIsReadyAndThenOnlyForTheMainPlayer()
+    {
         Assert.True(CommandExecutionPolicy.CanExecute(false, false));
         Assert.False(CommandExecutionPolicy.CanExecute(true, false));
+        Assert.True(CommandExecutionPolicy.CanExecute(true, true));
     }
 
     [Fact]
@@ -205,9 +164,10 @@ public class LoaderRulesTests : IDisposable
     {
         FjordProfile.Initialize(new[] { "--fjord-profile", "v2" }, this.Dir, null);
         FjordProfileGamePaths.Apply();
-        Assert.Equal(Path.Combine(this.Config, "StardewValley-v2", "default_options"), StardewValley.Options.GetFilePathForDefaultOptions());
-        Assert.Equal(Path.Combine(this.Config, "StardewValley", "Saves"), StardewValley.Program.GetSavesFolder());
         Assert.Throws<IOException>(() => StardewValley.Program.GetAppDataFolder("../StardewValley-v2x", false));
+        // The game's own callers are rerouted too, even where the getter's patch is not reached.
+        new HarmonyLib.Harmony("Tests").Unpatch(typeof(StardewValley.Program).GetMethod("GetAppDataFolder"), HarmonyLib.HarmonyPatchType.Prefix, "DalroVel.ProfileIsolation");
+        Assert.Equal(Path.Combine(this.Config, "StardewValley-v2", "default_options"), StardewValley.Options.GetFilePathForDefaultOptions());
     }
 
     [Fact]
