@@ -54,8 +54,9 @@ public class LoaderRunTests : IDisposable
             File.WriteAllText(start.Environment["SDV_MOVES"] = Path.Combine(this.Root, "moves.txt"), moves);
         using Process process = Process.Start(start)!;
         StringBuilder output = new();
-        process.OutputDataReceived += (_, line) => { lock (output) output.AppendLine(line.Data); };
-        process.ErrorDataReceived += (_, line) => { lock (output) output.AppendLine(line.Data); };
+        DataReceivedEventHandler append = (_, line) => { lock (output) output.AppendLine(line.Data); };
+        process.OutputDataReceived += append;
+        process.ErrorDataReceived += append;
         process.BeginOutputReadLine();
         process.BeginErrorReadLine();
         if (keys == null)
