@@ -55,11 +55,12 @@ public class LoaderRulesTests : IDisposable
             new[] { "--mods-path", "--fjord-exit-at-title" },
             new[] { "--fjord-profile", "v2", "--mods-path", "Mods" },
             new[] { "--mods-path", "./Mods-v2" },
+            new[] { "--mods-path", "Mods-v2/" },
         })
             Assert.Throws<ArgumentException>(() => FjordProfile.Initialize(args, this.Dir, null));
         Assert.Throws<ArgumentException>(() => FjordProfile.Initialize(new[] { "--fjord-profile", "v2" }, this.Dir, "Other"));
 
-        FjordProfile.Initialize(new[] { "--fjord-profile", "v2" }, this.Dir, "Mods-v2");
+        FjordProfile.Initialize(new[] { "--fjord-profile", "v2", "--mods-path", "Mods-v2/" }, this.Dir, "Mods-v2");
         Assert.True(FjordProfile.IsV2);
     }
 

@@ -65,11 +65,11 @@ internal static class FjordProfile
         string[] mods = Values(args, "--mods-path");
         string expectedMods = Path.GetFullPath(Path.Combine(gamePath, "Mods-v2"));
         // The environment path is checked by the same rule as the command-line values; a null or
-        // blank entry is skipped. Relative values resolve against gamePath, so "Mods-v2" and
-        // "./Mods-v2" both count as the v2 store.
+        // blank entry is skipped. Relative values resolve against gamePath, so "Mods-v2",
+        // "./Mods-v2" and "Mods-v2/" all count as the v2 store.
         foreach (string requested in mods.Append(environmentModsPath ?? "").Where(p => !string.IsNullOrWhiteSpace(p)))
         {
-            bool isV2Store = string.Equals(Path.GetFullPath(Path.Combine(gamePath, requested)), expectedMods, OperatingSystem.IsWindows() ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
+            bool isV2Store = string.Equals(Path.TrimEndingDirectorySeparator(Path.GetFullPath(Path.Combine(gamePath, requested))), expectedMods, OperatingSystem.IsWindows() || OperatingSystem.IsMacOS() ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
             // This rule cuts both ways. Under v2, every requested path must be Mods-v2, and under
             // legacy, none may be. With no requested paths at all, either profile passes.
             if (IsV2 != isV2Store)

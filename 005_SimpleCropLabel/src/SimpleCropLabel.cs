@@ -199,10 +199,11 @@ namespace SimpleCropLabel
                 y += offset;
             }
 
-            // At the bottom edge the box moves up to fit and shifts right by the offset instead.
+            // At the bottom edge the box moves up to fit and shifts right by the offset instead,
+            // as far as the right edge allows.
             if (y + height > Game1.viewport.Height)
             {
-                x += offset;
+                x = Math.Min(x + offset, Game1.viewport.Width - width);
                 y = Game1.viewport.Height - height;
             }
 
