@@ -18,10 +18,10 @@ public class BelvitoTests
     public void JiequResolvesDrawHookAndWarmUpWithNoPlayerNeverHandsItOver()
     {
         var hook = new jiequ();
-        Assert.True(Field(hook, "cunzai"));
+        Assert.True(Field(hook, "hookFound"));
         for (int i = 0; i < 310; i++)
             hook.update();
-        Assert.False(Field(hook, "csh"));
+        Assert.False(Field(hook, "handedOver"));
     }
 
     static bool Field(jiequ hook, string name) =>

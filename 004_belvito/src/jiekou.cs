@@ -15,13 +15,13 @@ namespace belvito
         /// The builder is pre-filled with spaces so that it offers the native call a fixed room to
         /// write its reply into.
         /// </summary>
-        StringBuilder abc = new StringBuilder("                                                                                                                                    ");
-        string zhongzhuan = new string(' ', 512);
-        public string diaoyong(string wenben)
+        StringBuilder replyBuffer = new StringBuilder("                                                                                                                                    ");
+        string reply = new string(' ', 512);
+        public string diaoyong(string text)
         {
-            DrawStringHook(wenben, abc);
-            zhongzhuan = abc.ToString();
-            return zhongzhuan;
+            DrawStringHook(text, replyBuffer);
+            reply = replyBuffer.ToString();
+            return reply;
         }
     }
 }

@@ -4,7 +4,6 @@
  * export was found, update wraps the game's sprite batch in a GC handle. It follows pointers from
  * that handle and passes the resulting address to DrawHook once.
  */
-using belvito;
 using System;
 using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework.Graphics;
@@ -18,8 +17,8 @@ namespace belvito
         /// <summary>
         /// This is set only when both the library and its export resolve.
         /// </summary>
-        private bool cunzai = false;
-        private bool csh = false;
+        private bool hookFound = false;
+        private bool handedOver = false;
         
         [DllImport("kernel32")]
         private extern static IntPtr LoadLibrary(string path);
@@ -33,8 +32,8 @@ namespace belvito
         /// The counter stops at 310, so it reaches 300 on only one call. If the player is null on
         /// that call, the handoff never happens.
         /// </summary>
-        int jici = 0;
-        string zhongzhuan = new string(' ', 512);
+        int updateCount = 0;
+        string reply = new string(' ', 512);
         
         public jiequ()
         {
@@ -49,16 +48,16 @@ namespace belvito
                 return;
             }
             drawhook = Marshal.GetDelegateForFunctionPointer(drawhookpoint, typeof(Drawhook)) as Drawhook;
-            cunzai = true;
+            hookFound = true;
         }
         
         public void update()
         {
-            if (jici < 310)
+            if (updateCount < 310)
             {
-                jici++;
+                updateCount++;
             }
-            if (jici < 300)
+            if (updateCount < 300)
             {
                 return;
             }
@@ -66,33 +65,33 @@ namespace belvito
             {
                 return;
             }
-            if (!cunzai)
+            if (!hookFound)
             {
                 return;
             }
-            if (jici == 300)
+            if (updateCount == 300)
             {
                 GCHandle gc = GCHandle.Alloc(Game1.spriteBatch);
-                IntPtr aa = GCHandle.ToIntPtr(gc);
-                aa = qusb(aa);
-                drawhook(aa);
-                csh = true;
+                IntPtr address = GCHandle.ToIntPtr(gc);
+                address = ReadSpriteBatchAddress(address);
+                drawhook(address);
+                handedOver = true;
             }
         }
         
         public void sets(SpriteBatch sb)
         {
         }
-        unsafe private IntPtr qusb(IntPtr ptr)
+        unsafe private IntPtr ReadSpriteBatchAddress(IntPtr ptr)
         {
             // The code reads a 32-bit value at the handle, adds 0x14 to it and reads the value
             // there. It then adds 0xb8 and reads once more.
-            int aa = *(int*)(IntPtr)ptr;
-            aa += 0x14;
-            aa = *(int*)(IntPtr)aa;
-            aa += 0xb8;
-            aa = *(int*)(IntPtr)aa;
-            return (IntPtr)aa;
+            int address = *(int*)ptr;
+            address += 0x14;
+            address = *(int*)address;
+            address += 0xb8;
+            address = *(int*)address;
+            return (IntPtr)address;
         }
     }
 }
