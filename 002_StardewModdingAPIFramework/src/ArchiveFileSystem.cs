@@ -49,7 +49,7 @@ namespace StardewModdingAPI.Framework
                 // on case-insensitive file systems.
                 if (archives.Select(Path.GetFileName).Distinct(StringComparer.OrdinalIgnoreCase).Count() != archives.Length)
                     throw new InvalidDataException("Case-colliding mod archive filenames.");
-                HashSet<string> Roots = new(StringComparer.OrdinalIgnoreCase);
+                HashSet<string> roots = new(StringComparer.OrdinalIgnoreCase);
                 foreach (string archivePath in archives)
                 {
                     FjordProfile.AssertNoLinks(archivePath, this.Root);
@@ -86,11 +86,11 @@ namespace StardewModdingAPI.Framework
                             throw new InvalidDataException("Duplicate/case-colliding ZIP entry: " + path + ".");
                         if (packageRoot == null)
                         {
-                            // The first entry's top segment becomes the package root. Roots is
+                            // The first entry's top segment becomes the package root. roots is
                             // shared across all archives, so no two ZIPs may claim the same root,
                             // compared case-insensitively.
                             packageRoot = parts[0];
-                            if (!Roots.Add(packageRoot))
+                            if (!roots.Add(packageRoot))
                                 throw new InvalidDataException("Multiple ZIPs own package root " + packageRoot + ".");
                         }
                         // This comparison is ordinal, so a root differing only by case from the
