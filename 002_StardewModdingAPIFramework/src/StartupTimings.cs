@@ -51,11 +51,11 @@ namespace StardewModdingAPI.Framework
                             metric,
                             ms = Math.Round(milliseconds, 3),
                             attempt,
-                            skipIntro = skipIntro == null ? (bool?)null : skipIntro == true
+                            skipIntro
                         }),
                         LogLevel.Info
                     ),
-                    onTitleReady: exitAtTitle == null ? (Action?)null : () =>
+                    onTitleReady: exitAtTitle == null ? null : () =>
                     {
                         Program.BenchmarkPhase("title_ready");
                         monitor.Log("Title benchmark complete; requesting normal game shutdown (--fjord-exit-at-title).", LogLevel.Info);
