@@ -127,7 +127,6 @@ namespace StardewModdingAPI.Framework.Logging
 
                     case ConsoleKey.Tab:
                         string currentPrefix = text.ToString(0, cursor);
-                        IEnumerable<string> completions;
                         // A second tab only lists candidates when the previous tab left the text
                         // unchanged since then and did not append a separator; any other key
                         // clears the snapshot, so the listing needs two tab presses in a row.
@@ -140,15 +139,14 @@ namespace StardewModdingAPI.Framework.Logging
                         }
                         else
                         {
-                            string[] allCompletions;
-                            completions = getCompletions(currentPrefix);
+                            IEnumerable<string> completions = getCompletions(currentPrefix);
                             // History segments are offered only once the prefix holds whitespace,
                             // so a bare command name completes only from the completion callback.
                             IEnumerable<string> historyCompletions = currentPrefix.Any(char.IsWhiteSpace) ? this.GetHistoryCompletions(currentPrefix) : Array.Empty<string>();
                             // Shorter candidates sort first, so with candidates "say" and "say hi"
                             // the first element is "say", and the common prefix never runs past
                             // it.
-                            allCompletions = completions
+                            string[] allCompletions = completions
                                 .Concat(historyCompletions)
                                 .Distinct(StringComparer.OrdinalIgnoreCase)
                                 .OrderBy(value => value.Length)
