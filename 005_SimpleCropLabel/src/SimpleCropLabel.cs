@@ -186,7 +186,7 @@ namespace SimpleCropLabel
 
             var width  = (int)size.X + offset;
             // The height is at least 60 so the box is never shorter than its 60x60 source frame.
-            var height = (int)Math.Max(60, (int)size.Y);
+            var height = Math.Max(60, (int)size.Y);
 
 
             var x = Game1.getOldMouseX() + offset;
@@ -250,11 +250,11 @@ namespace SimpleCropLabel
             {
                 crop_index = (terrain_feature as HoeDirt).crop.indexOfHarvest;
             }
-            else if (terrain_feature is FruitTree && terrain_feature is FruitTree)
+            else if (terrain_feature is FruitTree)
             {
                 crop_index = (terrain_feature as FruitTree).indexOfFruit;
             }
-            else if (terrain_feature is Tree && terrain_feature is Tree)
+            else if (terrain_feature is Tree)
             {
                 crop_index = (terrain_feature as Tree).treeType;
                 // Tree types 4 and 5 are folded into the bushyTree and leafyTree constants so they
